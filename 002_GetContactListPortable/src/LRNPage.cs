@@ -1,0 +1,61 @@
+#pragma warning disable CS1591
+
+using System;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+
+namespace GetContactList.Portable
+{
+	[global::Xamarin.Forms.Xaml.XamlFilePathAttribute("LRNPage.xaml")]
+	[global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
+	public partial class LRNPage : global::Xamarin.Forms.ContentPage
+	{
+		public LRNPage ()
+		{
+			InitializeComponent ();
+			// The XAML tap gesture binds TapCommand on this page, so the page must be its own
+			// binding context.
+			this.BindingContext = this;
+			get_dataInPicker ();
+		}
+
+		public System.Windows.Input.ICommand TapCommand {
+			get {
+				// A new command is built on each get.
+				return new Command<string>(async (url) =>
+				{
+					await Launcher.OpenAsync(url);
+				});
+			}
+		}
+
+		private void get_dataInPicker()
+		{
+			for (int i = 0; i < LRNManger.Entries.Count; i++)
+			{
+				this.CodePicker.Items.Add(LRNManger.Entries[i].Code.ToString());
+			}
+		}
+
+		private void Picker_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			int indexPickerSelected = CodePicker.SelectedIndex;
+			// SelectedIndex is -1 when nothing is selected, which would be out of range for
+			// Entries.
+			if(indexPickerSelected!=-1)
+			{
+				// Picker items were added in Entries order, so the picker index maps directly to
+				// the same entry.
+				RoutingEntry lRN = LRNManger.Entries[indexPickerSelected];
+				CircleLabel.Text = Circle.CircleName(lRN.Circle);
+				OperatorLabel.Text = Operator.OperatorName(lRN.Operator);
+			}
+		}
+
+		protected override bool OnBackButtonPressed()
+		{
+			Navigation.PopAsync();
+			return base.OnBackButtonPressed();
+		}
+	}
+}
