@@ -8,7 +8,6 @@ using Android.Runtime;
 using Android.OS;
 using Android.Content.PM;
 using Android.Locations;
-using Android.Provider;
 
 using Java.IO;
 

@@ -6,7 +6,6 @@ using Xamarin.Forms;
 
 namespace GetContactList.Portable
 {
-	[global::Xamarin.Forms.Xaml.XamlFilePathAttribute("LRNPage.xaml")]
 	[global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
 	public partial class LRNPage : global::Xamarin.Forms.ContentPage
 	{

@@ -3,7 +3,6 @@ namespace GetContactList.Portable
     using System;
     using System.Collections.Generic;
     using System.Windows.Input;
-    using Xamarin.CommunityToolkit.ObjectModel;
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
     using Xamarin.Essentials;
