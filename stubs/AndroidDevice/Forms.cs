@@ -71,8 +71,6 @@ namespace Xamarin.Forms.Platform.Android
         public static int TabLayoutResource { get; set; }
         public static int ToolbarResource { get; set; }
 
-        protected override void OnCreate(global::Android.OS.Bundle savedInstanceState) => base.OnCreate(savedInstanceState);
-
         /// <summary>
         /// Shows the app's MainPage once OnCreate is over, as Android does, and starts the app.
         /// </summary>
