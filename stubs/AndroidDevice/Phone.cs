@@ -211,6 +211,8 @@ namespace AndroidDevice
                 .Where(f => typeof(Element).IsAssignableFrom(f.FieldType) && f.GetValue(page) != null)
                 .ToDictionary(f => (Element)f.GetValue(page), f => f.Name);
 
+        static Element Named(Page page, string name) => Names(page).FirstOrDefault(p => p.Value == name).Key;
+
         static IEnumerable<Span> Links(Page page) =>
             Elements(page).OfType<Label>().Where(l => l.FormattedText != null).SelectMany(l => l.FormattedText.Spans)
                 .Where(s => s.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
@@ -259,7 +261,7 @@ namespace AndroidDevice
             string name = nameEnd < 0 ? arguments : arguments.Substring(0, nameEnd);
             string text = nameEnd < 0 ? string.Empty : arguments.Substring(nameEnd + 1).Trim();
             Page page = CurrentPage();
-            Element named = Names(page).FirstOrDefault(p => p.Value == name).Key;
+            Element named = Named(page, name);
 
             switch (verb)
             {
@@ -306,7 +308,7 @@ namespace AndroidDevice
         /// </summary>
         static void Tap(Page page, string target)
         {
-            Element named = Names(page).FirstOrDefault(p => p.Value == target).Key;
+            Element named = Named(page, target);
             if (named is Picker picker)
             {
                 Print("items: " + string.Join(", ", picker.Items));
