@@ -75,8 +75,8 @@ namespace GetContactList.Portable
                 var request = new GeolocationRequest(GeolocationAccuracy.High, TimeSpan.FromSeconds(10));
                 Location location = await Geolocation.GetLocationAsync(request, cts.Token);
 
-                // On a null result or an exception the indicator keeps spinning and the buttons
-                // stay disabled.
+                // On a null result or an exception only the refresh button comes back, once the
+                // toast is over, so the user can try again.
                 if (location != null)
                 {
                     ai.IsRunning = false;
@@ -94,6 +94,11 @@ namespace GetContactList.Portable
             catch
             {
                 await this.DisplayToastAsync(PageStr.LocationAccessRequest, 5000);
+            }
+            finally
+            {
+                ai.IsRunning = false;
+                btnCopyToClipboard.IsEnabled = true;
             }
         }
 
@@ -139,10 +144,10 @@ namespace GetContactList.Portable
 
         protected override bool OnBackButtonPressed()
         {
-            // Pops the page here as well as in the base handler; the denied-permission path in
-            // OnAppearing relies on this pop.
+            // Pops the page here and handles back, so the navigation page pops no more; the
+            // denied-permission path in OnAppearing relies on this pop.
             Navigation.PopAsync();
-            return base.OnBackButtonPressed();
+            return true;
         }
     }
 }

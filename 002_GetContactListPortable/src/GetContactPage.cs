@@ -114,7 +114,7 @@ namespace GetContactList.Portable
             {
                 this.activityIndicator.IsRunning = false;
                 button.IsEnabled = true;
-                DependencyService.Get<ISave>().SaveFile($"Contacts {DateTime.Now}", content, SaveStatus);
+                DependencyService.Get<ISave>().SaveFile($"Contacts {DateTime.Now:yyyy-MM-dd HH-mm-ss}", content, SaveStatus);
             }
         }
 
@@ -159,7 +159,7 @@ namespace GetContactList.Portable
             else
             {
                 Navigation.PopAsync();
-                return base.OnBackButtonPressed();
+                return true;
             }
         }
     }

@@ -54,7 +54,7 @@ namespace GetContactList.Portable
 		protected override bool OnBackButtonPressed()
 		{
 			Navigation.PopAsync();
-			return base.OnBackButtonPressed();
+			return true;
 		}
 	}
 }

@@ -95,9 +95,9 @@ namespace GetContactList.Portable
 
         protected override bool OnBackButtonPressed()
         {
-            // The page is popped here and the base handler still runs.
+            // The page is popped here, so back is handled and the navigation page pops no more.
             Navigation.PopAsync();
-            return base.OnBackButtonPressed();
+            return true;
         }
     }
 }

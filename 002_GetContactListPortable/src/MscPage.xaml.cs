@@ -89,7 +89,7 @@ namespace GetContactList.Portable
         protected override bool OnBackButtonPressed()
         {
             Navigation.PopAsync();
-            return base.OnBackButtonPressed();
+            return true;
         }
     }
 }

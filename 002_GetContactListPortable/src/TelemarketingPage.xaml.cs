@@ -104,7 +104,7 @@ namespace GetContactList.Portable
         {
             Navigation.PopAsync();
 
-            return base.OnBackButtonPressed();
+            return true;
         }
     }
 }

@@ -1,4 +1,5 @@
 using System.IO;
+using Xamarin.Forms;
 using Xunit;
 
 namespace GetContactList.Tests
@@ -17,6 +18,7 @@ namespace GetContactList.Tests
             string output = Phone.Run(AddressBook[0], AddressBook[1], "tap ContactListButton", "y", "tap button", "");
 
             Assert.Contains("[alert]  | The file was created successfully. | OK", output);
+            Assert.Matches("\\[save\\] \"Contacts [^/:\"]+\"", output);
             string[] files = Directory.GetFiles(Path.Combine(Phone.Folder, "Documents"));
             Assert.Equal(
                 "Numbers\tName\tEmails\r\n" +
@@ -46,7 +48,8 @@ namespace GetContactList.Tests
         [Fact]
         public void BackDuringTheExportCancelsIt()
         {
-            string output = Phone.Run(new BackAfter("tap button", AddressBook[0], AddressBook[1], "tap ContactListButton", "y", "tap button"));
+            string output = Phone.Run(new After("tap button", () => Application.Current.MainPage.SendBackButtonPressed(),
+                AddressBook[0], AddressBook[1], "tap ContactListButton", "y", "tap button"));
 
             Assert.Contains("[alert]  | Something went wrong, the file was not created. | OK", output);
             Assert.DoesNotContain("[save]", output);

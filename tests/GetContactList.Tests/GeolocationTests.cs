@@ -26,13 +26,15 @@ namespace GetContactList.Tests
         }
 
         [Fact]
-        public void NoFixGivesTheToastAndKeepsTheButtonsDisabled()
+        public void NoFixGivesTheToastAndKeepsOnlyTheRefreshButton()
         {
             string output = Phone.Run("tap GeolocationButton", "y");
 
             Assert.Contains("[toast] Current location is not available.", output);
             Assert.Contains("button btnShareCoordinates \"\" (disabled)", Phone.LastScreen(output));
             Assert.Contains("button btnOpenInMap \"\" (disabled)", Phone.LastScreen(output));
+            Assert.Contains("button btnCopyToClipboard \"\"\n", Phone.LastScreen(output).Replace("\r", ""));
+            Assert.DoesNotContain("busy", Phone.LastScreen(output));
         }
     }
 }

@@ -1,3 +1,5 @@
+using System.Linq;
+using Xamarin.Forms;
 using Xunit;
 
 namespace GetContactList.Tests
@@ -15,6 +17,20 @@ namespace GetContactList.Tests
                 Assert.Contains("button " + button, output);
             Assert.Contains("link \"Website\" -> https://www.app.example", output);
             Assert.Contains("[browser] https://www.app.example", output);
+        }
+
+        [Fact]
+        public void BackOnEachPageGoesBackOnePage()
+        {
+            foreach (string[] open in new[] { new[] { "tap ContactListButton", "y" }, new[] { "tap GeolocationButton", "y" }, new[] { "tap MccMncButton" },
+                new[] { "tap MscButton" }, new[] { "tap LrnButton" }, new[] { "tap TelemarketingButton" } })
+            {
+                // The page opened from the menu gets another page under it.
+                string output = Phone.Run(new After(open[0], () => Phone.CurrentPage.Navigation.InsertPageBefore(new ContentPage { Title = "Under" }, Phone.CurrentPage),
+                    open.Concat(new[] { "back" }).ToArray()));
+
+                Assert.StartsWith("== Under ==", Phone.LastScreen(output));
+            }
         }
     }
 }

@@ -36,20 +36,25 @@ namespace GetContactList.Tests
     }
 
     /// <summary>
-    /// Script input that presses back on the main thread right after the given command, before
+    /// Script input that runs an action on the main thread right after the given command, before
     /// the work that command starts goes on.
     /// </summary>
-    class BackAfter : StringReader
+    class After : StringReader
     {
         readonly string command;
+        readonly Action action;
 
-        public BackAfter(string command, params string[] lines) : base(string.Join("\n", lines)) => this.command = command;
+        public After(string command, Action action, params string[] lines) : base(string.Join("\n", lines))
+        {
+            this.command = command;
+            this.action = action;
+        }
 
         public override string ReadLine()
         {
             string line = base.ReadLine();
             if (line == command)
-                SynchronizationContext.Current.Post(_ => Application.Current.MainPage.SendBackButtonPressed(), null);
+                SynchronizationContext.Current.Post(_ => action(), null);
             return line;
         }
     }
