@@ -71,7 +71,7 @@ namespace GetContactList.Android
                     {
                         using (FileOutputStream fileOutputStream = new FileOutputStream(fileDescriptor.FileDescriptor))
                         {
-                            fileOutputStream.Write(Encoding.ASCII.GetBytes(saveContent));
+                            fileOutputStream.Write(Encoding.UTF8.GetBytes(saveContent));
                             savingResult(true);
                         }
                     }
@@ -164,7 +164,10 @@ namespace GetContactList.Android
             }
             catch
             {
-
+                // A failed copy leaves no partial database behind and is not taken for a
+                // ready one: the next Setup copies again.
+                System.IO.File.Delete(d);
+                throw;
             }
         }
 

@@ -9,7 +9,7 @@ namespace GetContactList.Tests
         static readonly string[] AddressBook =
         {
             "contact Asha Rao | +91 98450 12345, 080 2222 3333 | asha@example.com, asha.rao@example.com",
-            "contact Ravi Kumar | 98100 54321 | ",
+            "contact रवि कुमार | 98100 54321 | ",
         };
 
         [Fact]
@@ -23,7 +23,7 @@ namespace GetContactList.Tests
             Assert.Equal(
                 "Numbers\tName\tEmails\r\n" +
                 "9845012345,08022223333\tAsha Rao\tasha@example.com,asha.rao@example.com\r\n" +
-                "9810054321\tRavi Kumar\t\r\n",
+                "9810054321\tरवि कुमार\t\r\n",
                 File.ReadAllText(Assert.Single(files)));
         }
 
