@@ -103,29 +103,29 @@ namespace GetContactList.Android
         {
             // The database sits in the parent of the app's external files directory, one level
             // above "files", under the asset's own name.
-            string oc = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(GetExternalFilesDir(null).AbsolutePath), assetName);
+            string databasePath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(GetExternalFilesDir(null).AbsolutePath), assetName);
 
-            if(!System.IO.File.Exists(oc))
+            if(!System.IO.File.Exists(databasePath))
             {
-                Copy(assetName, oc);
+                Copy(assetName, databasePath);
             }
             else
             {
-                if (version != Version(oc))
+                if (version != Version(databasePath))
                 {
                     // Copy opens with OpenOrCreate, which does not truncate. Deleting first keeps
                     // bytes from a longer old file from trailing the new copy.
-                    System.IO.File.Delete(oc);
-                    Copy(assetName, oc);
+                    System.IO.File.Delete(databasePath);
+                    Copy(assetName, databasePath);
                 }
             }
 
-            return oc;
+            return databasePath;
         }
 
-        int Version(string d)
+        int Version(string path)
         {
-            using (SqliteConnection databaseConnection = new SqliteConnection(GetConnectionString(d)))
+            using (SqliteConnection databaseConnection = new SqliteConnection(GetConnectionString(path)))
             {
                 databaseConnection.Open();
 
@@ -142,13 +142,13 @@ namespace GetContactList.Android
             }
         }
 
-        void Copy(string assetName, string d)
+        void Copy(string assetName, string path)
         {
             try
             {
                 using (Stream inputStream = Xamarin.Essentials.Platform.AppContext.Assets.Open(assetName))
                 {
-                    using (Stream outputStream = new System.IO.FileStream(d, System.IO.FileMode.OpenOrCreate))
+                    using (Stream outputStream = new System.IO.FileStream(path, System.IO.FileMode.OpenOrCreate))
                     {
                         byte[] buffer = new byte[8192];
                         int count;
@@ -166,16 +166,16 @@ namespace GetContactList.Android
             {
                 // A failed copy leaves no partial database behind and is not taken for a
                 // ready one: the next Setup copies again.
-                System.IO.File.Delete(d);
+                System.IO.File.Delete(path);
                 throw;
             }
         }
 
-        string GetConnectionString(string d)
+        string GetConnectionString(string path)
         {
             SqliteConnectionStringBuilder builder = new SqliteConnectionStringBuilder()
             {
-                DataSource = d,
+                DataSource = path,
                 SyncMode = SynchronizationModes.Off,
                 JournalMode = SQLiteJournalModeEnum.Off
             };
@@ -185,8 +185,8 @@ namespace GetContactList.Android
 
         public bool IsGpsEnable()
         {
-            LocationManager m = (LocationManager)GetSystemService (Context.LocationService);
-            return m.IsProviderEnabled (LocationManager.GpsProvider);
+            LocationManager locationManager = (LocationManager)GetSystemService (Context.LocationService);
+            return locationManager.IsProviderEnabled (LocationManager.GpsProvider);
         }
     }
 }

@@ -98,13 +98,13 @@ namespace GetContactList.Portable
             finally
             {
                 ai.IsRunning = false;
-                btnCopyToClipboard.IsEnabled = true;
+                btnRefreshLocation.IsEnabled = true;
             }
         }
 
         void SetControlsStatus(bool value)
         {
-            btnCopyToClipboard.IsEnabled = value;
+            btnRefreshLocation.IsEnabled = value;
             btnShareCoordinates.IsEnabled = value;
             btnOpenInMap.IsEnabled = value;
         }
@@ -134,10 +134,7 @@ namespace GetContactList.Portable
             }
         }
 
-        /// <summary>
-        /// Despite its name, this button refreshes the location.
-        /// </summary>
-        async void btnCopyToClipboard_Clicked(object sender, EventArgs e)
+        async void btnRefreshLocation_Clicked(object sender, EventArgs e)
         {
             await GetCurrentLocation();
         }

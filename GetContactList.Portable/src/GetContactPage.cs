@@ -49,7 +49,7 @@ namespace GetContactList.Portable
                     // Collects one contact's numbers so that duplicates, counted after spaces and
                     // the prefix are removed, are written once. Ordinal comparison means only
                     // identical character sequences count as equal.
-                    var allRecords = new HashSet<string>(StringComparer.Ordinal);
+                    var phoneNumbers = new HashSet<string>(StringComparer.Ordinal);
                     var sb = new StringBuilder();
                     sb.Append(Strings.OutputTabName);
 
@@ -66,16 +66,16 @@ namespace GetContactList.Portable
                             // number, and any other length is kept as written.
                             if (phone.Length == 13 && phone.StartsWith("+91"))
                                 phone = phone.Substring(3);
-                            allRecords.Add(phone);
+                            phoneNumbers.Add(phone);
                         }
 
                         // One row per contact: the comma-joined numbers, a tab, the display name,
                         // a tab, then the comma-joined e-mails, ending in CRLF.
-                        sb.Append($"{string.Join(",", allRecords)}" + $"\t{contact.DisplayName}\t{string.Join(",", contact.Emails)}");
+                        sb.Append($"{string.Join(",", phoneNumbers)}" + $"\t{contact.DisplayName}\t{string.Join(",", contact.Emails)}");
                         sb.Append("\r\n");
                         // The set is reused for every contact, so it must be cleared after each
                         // row is written.
-                        allRecords.Clear();
+                        phoneNumbers.Clear();
                         // Cancellation is checked once a contact's row is written. A cancelled
                         // export returns empty, which the caller treats like a failure.
                         if (cts.IsCancellationRequested)

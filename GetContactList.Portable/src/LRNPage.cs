@@ -15,7 +15,7 @@ namespace GetContactList.Portable
 			// The XAML tap gesture binds TapCommand on this page, so the page must be its own
 			// binding context.
 			this.BindingContext = this;
-			get_dataInPicker ();
+			FillCodePicker ();
 		}
 
 		public System.Windows.Input.ICommand TapCommand {
@@ -28,7 +28,7 @@ namespace GetContactList.Portable
 			}
 		}
 
-		private void get_dataInPicker()
+		private void FillCodePicker()
 		{
 			for (int i = 0; i < LRNManger.Entries.Count; i++)
 			{
@@ -45,9 +45,9 @@ namespace GetContactList.Portable
 			{
 				// Picker items were added in Entries order, so the picker index maps directly to
 				// the same entry.
-				RoutingEntry lRN = LRNManger.Entries[indexPickerSelected];
-				CircleLabel.Text = Circle.CircleName(lRN.Circle);
-				OperatorLabel.Text = Operator.OperatorName(lRN.Operator);
+				RoutingEntry entry = LRNManger.Entries[indexPickerSelected];
+				CircleLabel.Text = Circle.CircleName(entry.Circle);
+				OperatorLabel.Text = Operator.OperatorName(entry.Operator);
 			}
 		}
 

@@ -24,14 +24,14 @@ namespace GetContactList.Portable
             pkrMcc.Items.Add("Mcc - 404");
             pkrMcc.Items.Add("Mcc - 405");
 
-            BindingContexts();
+            FillMncLists();
         }
 
         public ICommand TapCommand => new Command<string>(async (url) => await Launcher.OpenAsync(url));
 
-        void BindingContexts()
+        void FillMncLists()
         {
-            // Bindings Grouped By Mcc Code
+            // Mnc lists grouped by Mcc code
             lstMnc_404 = new List<string>();
             lstMnc_405 = new List<string>();
 

@@ -26,7 +26,7 @@ namespace GetContactList.Portable
         {
             // Both result labels are cleared first so a failed search never leaves the previous
             // result on screen.
-            CountryLabel.Text = string.Empty;
+            CircleLabel.Text = string.Empty;
             OperatorLabel.Text = string.Empty;
             if (string.IsNullOrEmpty(InputMd.Text))
             {
@@ -36,9 +36,9 @@ namespace GetContactList.Portable
             {
                 // TryParse rejects non-numeric text, and the range check keeps out values the
                 // five-character entry still allows, such as 00123.
-                if (int.TryParse(InputMd.Text, out int reqCountry) && reqCountry >= 60000 && reqCountry <= 99999)
+                if (int.TryParse(InputMd.Text, out int msc) && msc >= 60000 && msc <= 99999)
                 {
-                    GetMscInfo(reqCountry);
+                    GetMscInfo(msc);
                 }
                 else
                 {
@@ -65,7 +65,7 @@ namespace GetContactList.Portable
                         // Reads only the first matching row; column 1 holds the circle id and
                         // column 2 the operator id, so the SELECT * column order must stay as the
                         // table defines it.
-                        CountryLabel.Text = Circle.CircleName(reader.GetInt32(1));
+                        CircleLabel.Text = Circle.CircleName(reader.GetInt32(1));
                         OperatorLabel.Text = Operator.OperatorName(reader.GetInt32(2));
                     }
                     else

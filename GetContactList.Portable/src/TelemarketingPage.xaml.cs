@@ -57,7 +57,7 @@ namespace GetContactList.Portable
         /// </summary>
         public ICommand TapCommand => new Command<string>(async (url) => await Launcher.OpenAsync(url));
 
-        void RetrieveDB(int serie_nr)
+        void RetrieveDB(int seriesNumber)
         {
             // A new connection is opened for each lookup and closed when it ends.
             using (var conn = new SqliteConnection(ConnectionString(_fileName)))
@@ -66,7 +66,7 @@ namespace GetContactList.Portable
                 using (var cmd = new SqliteCommand())
                 {
                     cmd.Connection = conn;
-                    cmd.CommandText = String.Format(StringTable.bz(432482926), serie_nr);
+                    cmd.CommandText = String.Format(StringTable.bz(432482926), seriesNumber);
                     using (var reader = cmd.ExecuteReader())
                     {
                         if (reader.HasRows)

@@ -8,7 +8,7 @@ namespace GetContactList.Tests
         public void CurrentLocationIsShownSharedMappedAndRefreshed()
         {
             string output = Phone.Run("geo 12.9716 77.5946 8", "tap GeolocationButton", "y", "tap btnShareCoordinates", "tap btnOpenInMap",
-                "geo 28.6139 77.209 5", "tap btnCopyToClipboard");
+                "geo 28.6139 77.209 5", "tap btnRefreshLocation");
 
             Assert.Contains("label lblLatitude: 12.9716\nlabel lblLongitude: 77.5946\nlabel lblAccuracy: 8", output.Replace("\r", ""));
             Assert.Contains("[share] My current location | I am here. Latitude: 12.9716, Longitude: 77.5946, Accuracy (m): 8", output);
@@ -33,7 +33,7 @@ namespace GetContactList.Tests
             Assert.Contains("[toast] Current location is not available.", output);
             Assert.Contains("button btnShareCoordinates \"\" (disabled)", Phone.LastScreen(output));
             Assert.Contains("button btnOpenInMap \"\" (disabled)", Phone.LastScreen(output));
-            Assert.Contains("button btnCopyToClipboard \"\"\n", Phone.LastScreen(output).Replace("\r", ""));
+            Assert.Contains("button btnRefreshLocation \"\"\n", Phone.LastScreen(output).Replace("\r", ""));
             Assert.DoesNotContain("busy", Phone.LastScreen(output));
         }
     }

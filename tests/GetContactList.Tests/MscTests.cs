@@ -12,7 +12,7 @@ namespace GetContactList.Tests
         {
             string output = Phone.Run("tap MscButton", "type InputMd 98450", "tap PickButton");
 
-            Assert.Contains("label CountryLabel: Karnataka", output);
+            Assert.Contains("label CircleLabel: Karnataka", output);
             Assert.Contains("label OperatorLabel: Airtel", output);
             Assert.True(File.Exists(Path.Combine(Phone.Folder, "MSC.db3")));
         }
