@@ -129,15 +129,14 @@ namespace GetContactList.Android
             {
                 databaseConnection.Open();
 
-                SqliteCommand command = new SqliteCommand();
-                command.Connection = databaseConnection;
-                command.CommandText = "PRAGMA user_version";
-
-                using (SqliteCommand sqliteCommand = command)
+                using (SqliteCommand command = new SqliteCommand())
                 {
+                    command.Connection = databaseConnection;
+                    command.CommandText = "PRAGMA user_version";
+
                     // SQLite returns integers as a boxed Int64, so it must be unboxed as long
                     // before narrowing to int.
-                    return (int)(long)sqliteCommand.ExecuteScalar();
+                    return (int)(long)command.ExecuteScalar();
                 }
             }
         }

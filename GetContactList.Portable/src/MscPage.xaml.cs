@@ -42,7 +42,7 @@ namespace GetContactList.Portable
                 }
                 else
                 {
-                    await DisplayAlert("Err!", $"Input must be a number between {60000} and {99999}.", "Ok");
+                    await DisplayAlert("Err!", "Input must be a number between 60000 and 99999.", "Ok");
                 }
             }
         }

@@ -55,8 +55,6 @@ internal sealed partial class PropertyAssigner : IMarkupExtension
         new ScreenInfo( 2048, 2732, eScreenSizes.ExtraLarge ),
     };
 
-    object _ret = null;
-
     public PropertyAssigner()
     {
     }
@@ -70,23 +68,21 @@ internal sealed partial class PropertyAssigner : IMarkupExtension
         {
             throw new ArgumentException();
         }
-        var pvt = provideValueTarget;
 
         BindableProperty property = null;
         PropertyInfo propertyInfo = null;
-        Type imgType = null;
 
         // Inside a Style the target object is the Setter rather than the element, so the property
         // comes from Setter.Property.
-        if (pvt.TargetObject is Setter setter)
+        if (provideValueTarget.TargetObject is Setter setter)
         {
             property = setter.Property;
         }
         else
         {
             // Otherwise the target is either a BindableProperty or a plain CLR property.
-            property = pvt.TargetProperty as BindableProperty;
-            propertyInfo = pvt.TargetProperty as PropertyInfo;
+            property = provideValueTarget.TargetProperty as BindableProperty;
+            propertyInfo = provideValueTarget.TargetProperty as PropertyInfo;
         }
 
         // The bindable property's type wins, and the PropertyInfo type is used only when there is
@@ -100,11 +96,8 @@ internal sealed partial class PropertyAssigner : IMarkupExtension
                 throw new InvalidOperationException("Resolved return type cannot be null");
             }
         }
-        imgType = returnType;
-
-        object reti = this.ResolveValue(serviceProvider);
 
         // The resolved value is converted to the target property's type, so it fits that property.
-        return reti.ConvertTo(imgType, property);
+        return this.ResolveValue(serviceProvider).ConvertTo(returnType, property);
     }
 }

@@ -89,15 +89,12 @@ namespace GetContactList.Portable
         string ConnectionString(string fileName)
         {
             // Sync and journal modes are turned off for this connection.
-            var sqliteConnectionStringBuilder = new SqliteConnectionStringBuilder
+            return new SqliteConnectionStringBuilder
             {
                 DataSource = fileName,
                 SyncMode = SynchronizationModes.Off,
                 JournalMode = SQLiteJournalModeEnum.Off
-               
-            };
-
-            return sqliteConnectionStringBuilder.ToString();
+            }.ToString();
         }
 
         protected override bool OnBackButtonPressed()

@@ -8,7 +8,7 @@ namespace GetContactList.Portable.Markups
 {
     public static class ValueConversionExtensions
     {
-        static Dictionary<Type, TypeConverter> converters = new System.Collections.Generic.Dictionary<Type, TypeConverter>();
+        static Dictionary<Type, TypeConverter> converters = new Dictionary<Type, TypeConverter>();
         public static object ConvertTo(this object value, Type toType, BindableProperty bindableProperty)
         {
             TypeConverter converter;
@@ -17,8 +17,7 @@ namespace GetContactList.Portable.Markups
             // applies to those types; the value must be a string.
             if (converters.TryGetValue(toType, out converter)) //see if we've created this TypeConverter already
             {
-				var stringValue = (string)value;
-                return converter.ConvertFromInvariantString(stringValue);
+                return converter.ConvertFromInvariantString((string)value);
             }
 
             if (toType.IsEnum)
@@ -36,8 +35,7 @@ namespace GetContactList.Portable.Markups
                     // Add throws if the type is already cached, so only types missing from the
                     // cache reach this line.
                     converters.Add(toType, converter);
-                    var stringValue = (string)value;
-					return converter.ConvertFromInvariantString(stringValue);
+                    return converter.ConvertFromInvariantString((string)value);
                 }
             }
 
